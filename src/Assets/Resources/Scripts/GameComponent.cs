@@ -1,0 +1,7 @@
+namespace Assets.Resources.Scripts
+{
+    public interface GameComponent
+    {
+        void GameOver();
+    }
+}
