@@ -149,8 +149,8 @@ public class PlayerPrefsManager : MonoBehaviour
         Stats.Instance.AlienLegs = PlayerPrefs.GetInt("AlienLegs");
 
         //Settings, Part 1.
-        Stats.Instance.MusicVolume = PlayerPrefs.GetInt("MusicVolume");
-        Stats.Instance.SoundsVolume = PlayerPrefs.GetInt("SoundsVolume");
+        Stats.Instance.MusicVolume = PlayerPrefs.GetFloat("MusicVolume");
+        Stats.Instance.SoundsVolume = PlayerPrefs.GetFloat("SoundsVolume");
 
         //Getting player cosmetics
         Stats.Instance.SelectedHead = PlayerPrefs.GetInt("SelectedHead");
