@@ -159,7 +159,7 @@ public class GameOverManager : MonoBehaviour, GameComponent
         {
             Stats.Instance.Clowneys += 20;
         }
-        _profit = (Stats.Instance.Clowneys + Mathf.Floor(Stats.Instance.Time*(1 + Stats.Instance.HeightReached/10)))*((0)*Stats.Instance.ClowneyMultiplier + 1);
+        _profit = (Stats.Instance.Clowneys + Mathf.Floor(Stats.Instance.Time*(1 + Stats.Instance.HeightReached/10)))*(0.05f*Stats.Instance.ClowneyMultiplier + 1);
         Stats.Instance.Wallet += _profit;
         _startTime = Time.time;
         _gameOver = true;
