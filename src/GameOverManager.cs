@@ -212,6 +212,7 @@ public class GameOverManager : MonoBehaviour, GameComponent
         Stats.Instance.BalloonsThisRun = 0;
         Stats.Instance.TrampolinesThisRun = 0;
         Stats.Instance.CoffeebeansThisRun = 0;
+        Stats.Instance.LandedInBath = false;
 
     }
 
