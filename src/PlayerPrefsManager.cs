@@ -11,12 +11,14 @@ public class PlayerPrefsManager : MonoBehaviour
         upgradeManager = Camera.main.GetComponent<UpgradeManager>();
         if (PlayerPrefs.GetInt("UpgradedCannon") > 10 || PlayerPrefs.GetInt("UpgradedMovement") > 10)
         {
+            Stats.Instance.Wallet = PlayerPrefs.GetFloat("Clowneys");
             Stats.Instance.Wallet += CalculateRefund(PlayerPrefs.GetInt("GravityLevel"));
             Stats.Instance.Wallet += CalculateRefund(PlayerPrefs.GetInt("UpgradedCannon"));
             Stats.Instance.Wallet += CalculateRefund(PlayerPrefs.GetInt("UpgradedMovement"));
             PlayerPrefs.SetInt("UpgradedCannon", 0);
             PlayerPrefs.SetInt("UpgradedMovement", 0);
             PlayerPrefs.DeleteKey("GravityLevel");
+            PlayerPrefs.SetFloat("Clowneys", Stats.Instance.Wallet);
         }
         LoadPrefs();
     }
