@@ -118,7 +118,7 @@ public class GameOverManager : MonoBehaviour, GameComponent
             _clowneys.text = Mathf.Floor(_currentClowneys).ToString(CultureInfo.CurrentCulture) + " Clowneys";
         }
 
-        if (_currentClowneys != Stats.Instance.Clowneys)
+        if (Stats.Instance.InfiniteMode ? _currentHeight != Stats.Instance.HeightReached : _currentClowneys != Stats.Instance.Clowneys)
             return;
 
         _clowneysComplete = true;
