@@ -32,7 +32,7 @@ namespace UnityEngine
             if (Time.timeScale > 0)
                 Physics2D.Step();
             foreach (var b in Running().ToList())
-                if (b.enabled && !b.gameObject.destroyed)
+                if (b.enabled)
                     b.Send("Update");
             foreach (var b in Running().ToList())
                 b.RunScheduled();
@@ -90,8 +90,6 @@ namespace UnityEngine
     {
         public string name { get; set; }
 
-        public override string ToString() => name;
-
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             var copy = Copy((GameObject)original, position);
@@ -123,7 +121,7 @@ namespace UnityEngine
         /// <summary>The object and its children go at the end of the frame.</summary>
         public static void Destroy(Object obj)
         {
-            var o = obj as GameObject ?? ((Component)obj).gameObject;
+            var o = (GameObject)obj;
             if (o.destroyed)
                 return;
             o.destroyed = true;
@@ -199,8 +197,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
 
         public Transform transform => gameObject.transform;
-
-        public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
