@@ -80,6 +80,14 @@ public abstract class GameTest
         Engine.Frame();
     }
 
+    /// <summary>The game scene for a player who has seen the first tutorials, the clown just shot, no bars.</summary>
+    protected static void LaunchedWithoutBars()
+    {
+        LoadGame();
+        NoBars();
+        Run("shoot");
+    }
+
     /// <summary>A copy of one of the prefabs that Populator spawns; it starts at the next frame.</summary>
     protected static GameObject Spawn(Func<Populator, GameObject> prefab, float x, float y) =>
         (GameObject)UnityEngine.Object.Instantiate(prefab(Camera.main.GetComponent<Populator>()), new Vector3(x, y, 0), Quaternion.identity);

@@ -27,9 +27,7 @@ public class RunTests : GameTest
     public void TheCannonLaunchesTheClownAndStartsTheCounters()
     {
         PlayerPrefs.SetInt("UpgradedCannon", 2);
-        LoadGame();
-        NoBars();
-        Run("shoot");
+        LaunchedWithoutBars();
         Assert.Null(GameObject.Find("Clown").transform.parent);
         Assert.Equal(13 * 0.2f / MathF.Sqrt(0.4f), Body.velocity.x, 3);
         Assert.Equal(13 * 0.6f / MathF.Sqrt(0.4f) - 2 * 9.81f / 60, Body.velocity.y, 3);
@@ -59,9 +57,7 @@ public class RunTests : GameTest
     [Fact]
     public void LandingOnABarThrowsTheClownUpAndPaysItsColour()
     {
-        LoadGame();
-        NoBars();
-        Run("shoot");
+        LaunchedWithoutBars();
         PlaceFalling(0, 3);
         var bar = Spawn(p => p.platform, 0, 2.3f).GetComponent<BounceScript>();
         Engine.Frame();
@@ -75,9 +71,7 @@ public class RunTests : GameTest
     [Fact]
     public void BarsClampTheLandingSpeedAndLetARisingClownThrough()
     {
-        LoadGame();
-        NoBars();
-        Run("shoot");
+        LaunchedWithoutBars();
         PlaceFalling(0, 3);
         Body.velocity = new Vector2(0, 1);
         Spawn(p => p.platform, 0, 2.3f);
@@ -144,9 +138,7 @@ public class RunTests : GameTest
     {
         PlayerPrefs.SetInt("ClowneyAmount", 2);
         PlayerPrefs.SetInt("UpgradedBaloon", 4);
-        LoadGame();
-        NoBars();
-        Run("shoot");
+        LaunchedWithoutBars();
         var at = Player.transform.position;
         Spawn(p => p.clooney, at.x, at.y);
         Spawn(p => p.fuelUp, at.x, at.y);
@@ -172,9 +164,7 @@ public class RunTests : GameTest
     {
         PlayerPrefs.SetInt("RocketCharges", 1);
         PlayerPrefs.SetInt("RocketSpeed", 2);
-        LoadGame();
-        NoBars();
-        Run("shoot");
+        LaunchedWithoutBars();
         Assert.Equal("1", TextOf("BoosterText"));
         var before = Body.velocity.y;
         Run("tap RocketScript.RocketBoost");
@@ -192,9 +182,7 @@ public class RunTests : GameTest
     [Fact]
     public void LandingInTheTubPaysABonusInThatRunOnly()
     {
-        LoadGame();
-        NoBars();
-        Run("shoot");
+        LaunchedWithoutBars();
         PlaceFalling(4, -2.5f);
         while (!Stats.LandedInBath)
             Engine.Frame();
@@ -218,9 +206,7 @@ public class RunTests : GameTest
     {
         PlayerPrefs.SetFloat("Clowneys", 100);
         PlayerPrefs.SetInt("ClowneyMultiplier", 2);
-        LoadGame();
-        NoBars();
-        Run("shoot");
+        LaunchedWithoutBars();
         Spawn(p => p.clooney, Player.transform.position.x, Player.transform.position.y);
         Hover(15.5f, 5);
         Run("wait 4");
@@ -238,9 +224,7 @@ public class RunTests : GameTest
     [Fact]
     public void ReachingTwoHundredFiftyMetresUnlocksTheRocketAndKeepsTheBestHeight()
     {
-        LoadGame();
-        NoBars();
-        Run("shoot");
+        LaunchedWithoutBars();
         Hover(250, 0.1f);
         Run("wait 8");
         Assert.Equal(1, PlayerPrefs.GetInt("RocketUnlocked"));

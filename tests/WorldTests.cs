@@ -40,9 +40,7 @@ public class WorldTests : GameTest
     public void PenguinsFlyAtTheClownAndCoverTheScreenOnceAtATime()
     {
         PlayerPrefs.SetInt("BirdPooUpgrade", 2);
-        LoadGame();
-        NoBars();
-        Run("shoot");
+        LaunchedWithoutBars();
         Body.gravityScale = 0;
         Body.velocity = new Vector2(0, 0);
         var penguin = Spawn(p => p.penguin, Player.transform.position.x + 2, Player.transform.position.y);
@@ -65,9 +63,7 @@ public class WorldTests : GameTest
     public void TheFishBowlGivesAirAboveEightHundredMetres()
     {
         PlayerPrefs.SetInt("UpgradeAirLevel", 1);
-        LoadGame();
-        NoBars();
-        Run("shoot");
+        LaunchedWithoutBars();
         var movement = Player.GetComponent<PlayerMovement>();
         Hover(850, 1.1f);
         Assert.Equal(1, Get<CanvasGroup>("RemainingAirTime").alpha);
@@ -90,9 +86,7 @@ public class WorldTests : GameTest
     [Fact]
     public void WithoutAFishBowlTheClownSuffocatesAndFallsThroughTheBars()
     {
-        LoadGame();
-        NoBars();
-        Run("shoot");
+        LaunchedWithoutBars();
         Hover(850, 1.1f);
         Assert.Equal(0, Time.timeScale);
         Assert.Equal("Tutorial page 10 of 11", TextOf("TutorialText"));
@@ -118,9 +112,7 @@ public class WorldTests : GameTest
     public void LandingOnTheMoonCompletesTheGameAndAUfoTakesTheClown()
     {
         PlayerPrefs.SetInt("UpgradeAirLevel", 1);
-        LoadGame();
-        NoBars();
-        Run("shoot");
+        LaunchedWithoutBars();
         PlaceFalling(0, 1003.6f);
         Frames(10);
         Assert.Equal(1, PlayerPrefs.GetInt("CompletedGame"));
