@@ -1,7 +1,5 @@
 // Stand-in for the engine's rendering, sound and UI components (not the engine itself): plain
 // state that the game's code sets and reads back, nothing drawn or heard.
-using System.Linq;
-
 namespace UnityEngine
 {
     public class Camera : Behaviour
@@ -10,9 +8,7 @@ namespace UnityEngine
         public float aspect { get; set; } = 0.5625f;
 
         /// <summary>The active camera tagged MainCamera.</summary>
-        public static Camera main =>
-            Engine.Objects.Where(o => o.tag == "MainCamera" && o.activeInHierarchy)
-                .Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+        public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
     }
 
     public class AudioSource : Behaviour

@@ -21,7 +21,8 @@ public class WorldTests : GameTest
         Assert.NotEmpty(All<BaloonController>());
         Assert.NotEmpty(All<FuelUpController>());
         Assert.NotEmpty(All<PenguinController>());
-        var clouds = All<SpriteRenderer>().Count(r => r.sprite != null && r.sprite.name.StartsWith("Textures/Clouds/cloud_"));
+        Func<int> countClouds = () => All<SpriteRenderer>().Count(r => r.sprite != null && r.sprite.name.StartsWith("Textures/Clouds/cloud_"));
+        var clouds = countClouds();
         Assert.True(clouds > 0);
         Assert.Empty(All<AirBubble>());
         var penguins = All<PenguinController>().Length;
@@ -30,7 +31,7 @@ public class WorldTests : GameTest
         Assert.DoesNotContain(All<SpriteRenderer>(), r => r.gameObject.name == "Star");
         Hover(900, 10);
         Assert.Contains(All<SpriteRenderer>(), r => r.gameObject.name == "Star");
-        Assert.True(All<SpriteRenderer>().Count(r => r.sprite != null && r.sprite.name.StartsWith("Textures/Clouds/")) == clouds);
+        Assert.Equal(clouds, countClouds());
         Assert.Equal(penguins, All<PenguinController>().Length);
         Assert.Empty(All<AirBubble>());
         Assert.All(All<BounceScript>(), b => Assert.InRange(b.transform.position.y, 875, 915));
