@@ -1,6 +1,7 @@
 // The host's command loop: starts MainMenu and passes the player's commands, one a line from
 // standard input, to the game (see README.md for the commands).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -9,6 +10,14 @@ using UnityEngine.UI;
 
 public static class Program
 {
+    /// <summary>The scene objects that carry the buttons the scripts grey out, by the method they are wired to.</summary>
+    private static readonly Dictionary<string, string[]> Buttons = new Dictionary<string, string[]>
+    {
+        ["MainScreen.GoToUpgradeScreenInfinite"] = new[] { "Infinite" },
+        ["RocketScript.RocketBoost"] = new[] { "BoosterButton" },
+        ["CosmeticsManager.ShowAlienPanel"] = new[] { "HeadPriceTag", "BodyPriceTag", "LegPriceTag" },
+    };
+
     public static void Main()
     {
         Scenes.Register();
@@ -61,8 +70,8 @@ public static class Program
     }
 
     /// <summary>
-    /// Presses the button wired to Type.Method of the loaded scene, then runs two frames, so that a
-    /// scene the button loads has started.
+    /// Presses the button wired to Type.Method of the loaded scene, unless it is greyed out, then runs
+    /// two frames, so that a scene the button loads has started.
     /// </summary>
     private static void Tap(string target, string arg, bool frame = true)
     {
@@ -73,6 +82,11 @@ public static class Program
         if (method == null || component == null || method.GetParameters().Length != (arg == null ? 0 : 1))
         {
             Console.WriteLine("no button for " + target + " in " + Application.loadedLevelName);
+            return;
+        }
+        if (Buttons.TryGetValue(target, out var names) && !names.Any(n => GameObject.Find(n)?.GetComponent<Button>().interactable == true))
+        {
+            Console.WriteLine(target + " is greyed out in " + Application.loadedLevelName);
             return;
         }
         try

@@ -17,6 +17,7 @@ public class TileController : MonoBehaviour {
 	{
 		if (this.transform.position.y <= -4) {
 			Destroy(gameObject);
+			Populator.CurrentPlatformAmount--;
 		}
 	}
 	

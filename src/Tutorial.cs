@@ -76,6 +76,7 @@ public class Tutorial : MonoBehaviour {
 	public void Previous(){
 
 		if (_currentLocation == 0) {
+            Time.timeScale = 1;
             Application.LoadLevel("MainMenu");
 			return;
 		} else {

@@ -27,8 +27,7 @@ public class MenuTests : GameTest
         Load("MainMenu");
         Assert.False(Get<Button>("Infinite").interactable);
         Run("tap MainScreen.GoToUpgradeScreenInfinite");
-        Assert.Equal("UpgradeScene", Application.loadedLevelName);
-        Assert.True(Stats.InfiniteMode);
+        Assert.Equal("MainMenu", Application.loadedLevelName);
         foreach (var (button, level) in new[] { ("GoToUpgradeScreen", "UpgradeScene"), ("GoToTutorial", "tutorial"), ("GoToCosmetics", "cosmetics") })
         {
             Load("MainMenu");
@@ -44,6 +43,9 @@ public class MenuTests : GameTest
         PlayerPrefs.SetInt("CompletedGame", 1);
         Load("MainMenu");
         Assert.True(Get<Button>("Infinite").interactable);
+        Run("tap MainScreen.GoToUpgradeScreenInfinite");
+        Assert.Equal("UpgradeScene", Application.loadedLevelName);
+        Assert.True(Stats.InfiniteMode);
     }
 
     [Fact]

@@ -162,18 +162,23 @@ public class RunTests : GameTest
     [Fact]
     public void TheBoosterSpendsAChargeToLiftTheClown()
     {
-        PlayerPrefs.SetInt("RocketCharges", 1);
+        PlayerPrefs.SetInt("RocketCharges", 2);
         PlayerPrefs.SetInt("RocketSpeed", 2);
         LaunchedWithoutBars();
-        Assert.Equal("1", TextOf("BoosterText"));
+        Assert.Equal("2", TextOf("BoosterText"));
         var before = Body.velocity.y;
         Run("tap RocketScript.RocketBoost");
         Assert.Equal(before + 20 - 2 * 9.81f / 60, Body.velocity.y, 3);
-        Assert.Equal("0", TextOf("BoosterText"));
+        Assert.Equal("1", TextOf("BoosterText"));
         Assert.False(Get<Button>("BoosterButton").interactable);
         Assert.True(Get<ParticleSystem>("Rocket").isPlaying);
+        Run("tap RocketScript.RocketBoost");
+        Assert.Equal("1", TextOf("BoosterText"));
         Run("wait 2");
         Assert.True(Get<Button>("BoosterButton").interactable);
+        Run("tap RocketScript.RocketBoost");
+        Assert.Equal("0", TextOf("BoosterText"));
+        Run("wait 2");
         before = Body.velocity.y;
         Run("tap RocketScript.RocketBoost");
         Assert.Equal(before - 2 * 9.81f / 60, Body.velocity.y, 3);

@@ -135,4 +135,14 @@ public class SceneTests : GameTest
         Assert.Equal(1, Time.timeScale);
         Assert.Null(GameObject.Find("TutorialPanel"));
     }
+
+    [Fact]
+    public void PreviousOnTheFirstTutorialPageLeavesTheGameAtNormalSpeed()
+    {
+        Load("Bravoria scéne");
+        Run("tap Tutorial.Previous");
+        Assert.Equal("MainMenu", Application.loadedLevelName);
+        Run("tap MainScreen.GoToUpgradeScreen", "tap GameManager.Restart", "shoot", "wait 1");
+        Assert.NotEqual(new Vector3(0.2f, -3.4f, 0), Player.transform.position);
+    }
 }

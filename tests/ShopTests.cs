@@ -74,6 +74,7 @@ public class ShopTests : GameTest
     [Fact]
     public void WalletIsHiddenInInfiniteMode()
     {
+        PlayerPrefs.SetInt("CompletedGame", 1);
         Load("MainMenu");
         Run("tap MainScreen.GoToUpgradeScreenInfinite");
         Assert.False(Get<Text>("Clowney").enabled);

@@ -38,6 +38,16 @@ public class WorldTests : GameTest
     }
 
     [Fact]
+    public void ABarUnderTheGroundGoesAwayAndOffTheCount()
+    {
+        LoadGame();
+        Spawn(p => p.platform, 0, -6);
+        Populator.CurrentPlatformAmount++;
+        Frames(2);
+        Assert.Equal(All<BounceScript>().Length, Populator.CurrentPlatformAmount);
+    }
+
+    [Fact]
     public void PenguinsFlyAtTheClownAndCoverTheScreenOnceAtATime()
     {
         PlayerPrefs.SetInt("BirdPooUpgrade", 2);
@@ -135,6 +145,7 @@ public class WorldTests : GameTest
     {
         PlayerPrefs.SetInt("TutorialAir", 1);
         PlayerPrefs.SetInt("TutorialAimShootandMove", 1);
+        PlayerPrefs.SetInt("CompletedGame", 1);
         Load("MainMenu");
         Run("tap MainScreen.GoToUpgradeScreenInfinite", "tap GameManager.Restart", "shoot");
         Assert.False(Get<CircleCollider2D>("Moon").enabled);
