@@ -233,7 +233,7 @@ public class AchievementProgress : MonoBehaviour
         if (metres >= 50) { Social.ReportProgress("YOUR_ACHIEVEMENT_ID_37", 100.0, (bool success) => { }); }
         if (metres >= 100) { Social.ReportProgress("YOUR_ACHIEVEMENT_ID_38", 100.0, (bool success) => { }); }
         if (metres >= 200) { Social.ReportProgress("YOUR_ACHIEVEMENT_ID_39", 100.0, (bool success) => { }); }
-        if (metres >= 500) { Social.ReportProgress("YOUR_ACHIEVEMENT_ID_37", 100.0, (bool success) => { }); }
+        if (metres >= 500) { Social.ReportProgress("YOUR_ACHIEVEMENT_ID_53", 100.0, (bool success) => { }); }
     }
 
     /// <summary>

@@ -276,6 +276,11 @@ public class CosmeticsManager : MonoBehaviour
         else
         {
             headPriceTag.GetComponent<Button>().interactable = false;
+            if (startTimeHead != 0)
+            {
+                headPriceTag.transform.localScale = originalScaleHead;
+                startTimeHead = 0;
+            }
         }
 
         _var = GetVariableName(bodyDictionary, currentBody);
@@ -305,6 +310,11 @@ public class CosmeticsManager : MonoBehaviour
         else
         {
             bodyPriceTag.GetComponent<Button>().interactable = false;
+            if (startTimeBody != 0)
+            {
+                bodyPriceTag.transform.localScale = originalScaleBody;
+                startTimeBody = 0;
+            }
         }
 
         _var = GetVariableName(LegDictionary, currentLegs);
@@ -334,6 +344,11 @@ public class CosmeticsManager : MonoBehaviour
         else
         {
             legPriceTag.GetComponent<Button>().interactable = false;
+            if (startTimeLegs != 0)
+            {
+                legPriceTag.transform.localScale = originalScaleLegs;
+                startTimeLegs = 0;
+            }
         }
 
         Sprite _sprite;

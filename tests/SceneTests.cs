@@ -83,7 +83,7 @@ public class SceneTests : GameTest
         foreach (var method in typeof(AchievementProgress).GetMethods().Where(m => m.DeclaringType == typeof(AchievementProgress)))
             Run("tap AchievementProgress." + method.Name + (method.GetParameters().Length > 0 ? " 2000" : ""));
         var reported = Social.Progress.Keys.Concat(PlayGamesPlatform.Instance.Steps.Keys).OrderBy(id => id);
-        Assert.Equal(Enumerable.Range(1, 52).Select(i => "YOUR_ACHIEVEMENT_ID_" + i.ToString("D2")), reported);
+        Assert.Equal(Enumerable.Range(1, 53).Select(i => "YOUR_ACHIEVEMENT_ID_" + i.ToString("D2")), reported);
         Assert.All(Social.Progress.Values, progress => Assert.Equal(100, progress));
         Assert.Equal(2000, PlayGamesPlatform.Instance.Steps["YOUR_ACHIEVEMENT_ID_13"]);
         Assert.Equal(1, PlayGamesPlatform.Instance.Steps["YOUR_ACHIEVEMENT_ID_01"]);

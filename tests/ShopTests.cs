@@ -174,6 +174,9 @@ public class ShopTests : GameTest
         var scale = tag.transform.localScale.x;
         Frames(20);
         Assert.True(tag.transform.localScale.x > scale);
+        Run("tap CosmeticsManager.ButtonClicked HeadRight");
+        Assert.Equal(new Vector3(1, 1, 1), tag.transform.localScale);
+        Run("tap CosmeticsManager.ButtonClicked HeadLeft");
         Run("tap CosmeticsManager.Buy");
         Assert.Equal(0, Stats.AlienHead);
         Assert.Equal(500, Stats.Wallet);
