@@ -179,7 +179,7 @@ public class GameOverManager : MonoBehaviour, GameComponent
 
     private void DetermineAchievements()
     {
-        var achievementHandler = (Camera.main.GetComponent<AchievementProgress>());
+        var achievementHandler = Camera.main.GetComponent<AchievementProgress>();
 
         //Clonwey related
         achievementHandler.AddClowney((int) _profit);
@@ -218,7 +218,7 @@ public class GameOverManager : MonoBehaviour, GameComponent
 
     private void CheckUnlocks()
     {
-        if (Stats.Instance.HeightReached >= 250)
+        if (Stats.Instance.HeightReached >= Stats.RocketUnlockHeight)
         {
             Camera.main.GetComponent<AchievementProgress>().UnlockRocket();
 

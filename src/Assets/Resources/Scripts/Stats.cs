@@ -22,8 +22,6 @@ namespace Assets.Resources.Scripts {
         {
             get
             {
-                // The null-coalescing assignment creates the object on the first call only; every
-                // later call returns the stored one.
                 return instance ?? (instance = new Stats());
             }
         }
@@ -55,10 +53,7 @@ namespace Assets.Resources.Scripts {
         public int ClowneyMultiplier { get; set; }
 
         public int BirdPooUpgrade { get; set; }
-        /// <summary>
-        /// A const belongs to the type rather than the instance, so callers read it as
-        /// Stats.RocketUnlockHeight and its value is fixed at compile time.
-        /// </summary>
+
         public const int RocketUnlockHeight = 250;
         
         public int TutorialAimShootandMove { get; set; }
