@@ -48,12 +48,12 @@ public class Populator : MonoBehaviour
         Initialize();
 
         ypos = new List<int>();
-        var temp = -4;
+        var y = -4;
         float plusMinus = 0;
         for (var i = 0; i < 500; i++)
         {
-            temp += 4;
-            ypos.Add(temp + (int) Math.Round(plusMinus));
+            y += 4;
+            ypos.Add(y + (int) Math.Round(plusMinus));
             plusMinus += 0.001f;
         }
     }
@@ -108,16 +108,16 @@ public class Populator : MonoBehaviour
             return;
 
         var offScreenPosition = CalculateOffScreenTilePosition();
-        var temp = 0;
+        var previousY = 0;
         foreach (var y in ypos)
-            if (offScreenPosition.y < y && offScreenPosition.y > temp)
+            if (offScreenPosition.y < y && offScreenPosition.y > previousY)
             {
                 offScreenPosition.y = y;
                 break;
             }
             else
             {
-                temp = y;
+                previousY = y;
             }
 
 
@@ -144,7 +144,7 @@ public class Populator : MonoBehaviour
             !Stats.Instance.InfiniteMode)
         {
             var clooneySpawn = CalculateOffScreenTilePosition();
-            var clooneyIn = (GameObject) Instantiate(clooney, clooneySpawn, Quaternion.identity);
+            Instantiate(clooney, clooneySpawn, Quaternion.identity);
         }
 
         if (UnityEngine.Random.Range(0, 1000) < BaloonChance)
@@ -158,7 +158,7 @@ public class Populator : MonoBehaviour
         if (UnityEngine.Random.Range(0, 4000) < FuelUpChance && Stats.Instance.RocketCharges > 0)
         {
             var fuelSpawn = CalculateOffScreenTilePosition();
-            var fuelUpIn = (GameObject) Instantiate(fuelUp, fuelSpawn, Quaternion.identity);
+            Instantiate(fuelUp, fuelSpawn, Quaternion.identity);
         }
     }
 
@@ -190,7 +190,7 @@ public class Populator : MonoBehaviour
 
         var spawnPosition = CalculateOffScreenTilePosition();
 
-        var penguinIn = (GameObject) Instantiate(penguin, spawnPosition, Quaternion.identity);
+        Instantiate(penguin, spawnPosition, Quaternion.identity);
     }
 
     private void SpawnAirBubbleByChance()
@@ -233,7 +233,7 @@ public class Populator : MonoBehaviour
     private Vector3 CalculateInScreenTilePosition(int i)
     {
         var cameraPosition = transform.position;
-        var yBound = _screenHeight * 2 / CloudChance * i;
+        var yBound = _screenHeight * 2 / InitPlatformAmount * i;
 
         var randomX =
             UnityEngine.Random.Range(-_screenWidth,
@@ -273,8 +273,6 @@ public class Populator : MonoBehaviour
             y = cameraPosition.y - y;
         }
 
-        var spawnX = x;
-
-        return new Vector3(spawnX, y, 0);
+        return new Vector3(x, y, 0);
     }
 }
