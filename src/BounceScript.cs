@@ -68,12 +68,12 @@ public class BounceScript : MonoBehaviour
     {
         if (hit.gameObject.tag == "Player")
         {
-            var yAngle = hit.GetComponent<Rigidbody2D>().velocity.y;
-            var xAngle = hit.GetComponent<Rigidbody2D>().velocity.x;
+            var yVelocity = hit.GetComponent<Rigidbody2D>().velocity.y;
+            var xVelocity = hit.GetComponent<Rigidbody2D>().velocity.x;
 
             // Only a falling or resting contact counts, so a player rising up through the bar
             // passes without bouncing.
-            if (yAngle <= 0)
+            if (yVelocity <= 0)
             {
                 // The first landing pauses time and shows tutorial pages 5 and 6. The saved flag
                 // of 1 stops this from showing again.
@@ -89,13 +89,13 @@ public class BounceScript : MonoBehaviour
                 Stats.Instance.BouncesThisRun++;
                 // MinBounce and MaxBounce are negative, so this clamps the landing speed to
                 // between 7 and 15 downward: -3 becomes -7 and -20 becomes -15.
-                if (yAngle > MinBounce)
+                if (yVelocity > MinBounce)
                 {
-                    yAngle = MinBounce;
+                    yVelocity = MinBounce;
                 }
-                else if (yAngle < MaxBounce)
+                else if (yVelocity < MaxBounce)
                 {
-                    yAngle = MaxBounce;
+                    yVelocity = MaxBounce;
                 }
 
                 var bounceMult = BounceMultiplier;
@@ -104,14 +104,14 @@ public class BounceScript : MonoBehaviour
                 // 41.25.
                 if (transform.childCount > 0)
                 {
-                    bounceMult = (BounceMultiplier + trampolineBounce);
+                    bounceMult = BounceMultiplier + trampolineBounce;
                     Stats.Instance.TrampolinesThisRun++;
                     Camera.main.GetComponent<AchievementProgress>().AddTrampolineBounce();
                 }
 
                 // Vertical speed is zeroed first, so the impulse alone sets the launch.
-                hit.GetComponent<Rigidbody2D>().velocity = new Vector2(xAngle, 0f);
-                hit.GetComponent<Rigidbody2D>().AddForce(transform.up * Mathf.Abs((yAngle * bounceMult)),
+                hit.GetComponent<Rigidbody2D>().velocity = new Vector2(xVelocity, 0f);
+                hit.GetComponent<Rigidbody2D>().AddForce(transform.up * Mathf.Abs(yVelocity * bounceMult),
                     ForceMode2D.Impulse);
 
 
