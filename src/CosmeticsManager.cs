@@ -267,9 +267,8 @@ public class CosmeticsManager : MonoBehaviour
         {
             headCostText.GetComponent<Text>().text = string.Empty;
             Texture _texture = (Texture)Resources.Load(@"Textures/Cosmetics/pricetaglockedflipped");
-            GameObject _gObject = headPriceTag as GameObject;
-            _gObject.GetComponent<RawImage>().texture = _texture;
-            _gObject.GetComponentInChildren<Image>().enabled = false;
+            headPriceTag.GetComponent<RawImage>().texture = _texture;
+            headPriceTag.GetComponentInChildren<Image>().enabled = false;
             headPriceTag.GetComponent<Button>().interactable = true;
             AnimateHead = true;
         }
@@ -301,9 +300,8 @@ public class CosmeticsManager : MonoBehaviour
         {
             bodyCostText.GetComponent<Text>().text = string.Empty;
             Texture _texture = (Texture)Resources.Load(@"Textures/Cosmetics/pricetaglockedflipped");
-            GameObject _gObject = bodyPriceTag as GameObject;
-            _gObject.GetComponent<RawImage>().texture = _texture;
-            _gObject.GetComponentInChildren<Image>().enabled = false;
+            bodyPriceTag.GetComponent<RawImage>().texture = _texture;
+            bodyPriceTag.GetComponentInChildren<Image>().enabled = false;
             bodyPriceTag.GetComponent<Button>().interactable = true;
             AnimateBody = true;
         }
@@ -335,9 +333,8 @@ public class CosmeticsManager : MonoBehaviour
         {
             legCostText.GetComponent<Text>().text = string.Empty;
             Texture _texture = (Texture)Resources.Load(@"Textures/Cosmetics/pricetaglocked");
-            GameObject _gObject = legPriceTag as GameObject;
-            _gObject.GetComponent<RawImage>().texture = _texture;
-            _gObject.GetComponentInChildren<Image>().enabled = false;
+            legPriceTag.GetComponent<RawImage>().texture = _texture;
+            legPriceTag.GetComponentInChildren<Image>().enabled = false;
             legPriceTag.GetComponent<Button>().interactable = true;
             AnimateLegs = true;
         }
@@ -425,7 +422,7 @@ public class CosmeticsManager : MonoBehaviour
 
     private static string GetVariableName(Dictionary<string, int> dictionary, int current)
     {
-        string _var = (dictionary.Keys.ElementAt(current));
+        string _var = dictionary.Keys.ElementAt(current);
         _var = _var.Split('/')[3].Replace(" ", string.Empty).Replace("-", string.Empty);
         return _var;
     }

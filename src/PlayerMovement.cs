@@ -46,7 +46,7 @@ public class PlayerMovement : MonoBehaviour
         OxygenLevel = Stats.Instance.HelmetUpgrade * OxygenTimeMultiplier;
         var g = GameObject.Find("GlowContainer");
 
-        _glowAnimation = g.GetComponent<Animator>() as Animator;
+        _glowAnimation = g.GetComponent<Animator>();
     }
 	
 
