@@ -15,10 +15,10 @@ public class GameManager : MonoBehaviour
 
     void Start()
     {
-        GameObject _temp = GameObject.FindGameObjectWithTag("Quit");
-        if (_temp != null)
+        GameObject _quitObject = GameObject.FindGameObjectWithTag("Quit");
+        if (_quitObject != null)
         {
-            quitScreen = _temp.GetComponent<RectTransform>();
+            quitScreen = _quitObject.GetComponent<RectTransform>();
         }
 
         timeScale = Time.timeScale;

@@ -23,11 +23,11 @@ public class PlayerPrefsManager : MonoBehaviour
         LoadPrefs();
     }
 
-    private int CalculateRefund(int i)
+    private int CalculateRefund(int level)
     {
         var cost = 0;
-        for (var b = 0; b < i; b++)
-            cost += 150 * b;
+        for (var rank = 0; rank < level; rank++)
+            cost += 150 * rank;
         return cost;
     }
 

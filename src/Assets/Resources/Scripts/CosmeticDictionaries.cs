@@ -37,15 +37,15 @@ namespace Assets.Resources.Scripts
 
         public static Dictionary<string, int> LegsDictionary()
         {
-            Dictionary<string, int> leggDictionary = new Dictionary<string, int>();
-            leggDictionary.Add(@"Textures/Cosmetics/Legs/Basic Legs", 0);
-            leggDictionary.Add(@"Textures/Cosmetics/Legs/Abraham Legs", 10000);
-            leggDictionary.Add(@"Textures/Cosmetics/Legs/Funky Legs", 1000);
-            leggDictionary.Add(@"Textures/Cosmetics/Legs/Irish Legs", 7500);
-            leggDictionary.Add(@"Textures/Cosmetics/Legs/Biker Legs", 12500);
-            leggDictionary.Add(@"Textures/Cosmetics/Legs/Lion Legs", 10000);
-            leggDictionary.Add(@"Textures/Cosmetics/Legs/Alien Legs", 0);
-            return leggDictionary;
+            Dictionary<string, int> legsDictionary = new Dictionary<string, int>();
+            legsDictionary.Add(@"Textures/Cosmetics/Legs/Basic Legs", 0);
+            legsDictionary.Add(@"Textures/Cosmetics/Legs/Abraham Legs", 10000);
+            legsDictionary.Add(@"Textures/Cosmetics/Legs/Funky Legs", 1000);
+            legsDictionary.Add(@"Textures/Cosmetics/Legs/Irish Legs", 7500);
+            legsDictionary.Add(@"Textures/Cosmetics/Legs/Biker Legs", 12500);
+            legsDictionary.Add(@"Textures/Cosmetics/Legs/Lion Legs", 10000);
+            legsDictionary.Add(@"Textures/Cosmetics/Legs/Alien Legs", 0);
+            return legsDictionary;
         }
     }
 }
