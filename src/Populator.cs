@@ -174,11 +174,11 @@ public class Populator : MonoBehaviour
         var zIndexed = new Vector3(spawnPosition.x, spawnPosition.y, 1);
         var cloudIn = (GameObject) Instantiate(cloud, zIndexed, Quaternion.identity);
         var randomizedSize = UnityEngine.Random.Range(0f, 100 + sizeMod * 40) / 100;
-        var vectorize = new Vector3(
+        var newScale = new Vector3(
             cloudIn.transform.localScale.x + randomizedSize,
             cloudIn.transform.localScale.y + randomizedSize,
             cloudIn.transform.position.z);
-        cloudIn.transform.localScale = vectorize;
+        cloudIn.transform.localScale = newScale;
         cloudIn.GetComponent<SpriteRenderer>().sprite =
             Resources.Load<Sprite>("Textures/Clouds/cloud_" + UnityEngine.Random.Range(0, 8));
     }
@@ -210,11 +210,11 @@ public class Populator : MonoBehaviour
         var zIndexed = new Vector3(spawnPosition.x, spawnPosition.y, 1);
         var starIn = (GameObject) Instantiate(star, zIndexed, Quaternion.identity);
         var randomizedSize = UnityEngine.Random.Range(0, 50) / 100f;
-        var vectorize = new Vector3(
+        var newScale = new Vector3(
             starIn.transform.localScale.x + randomizedSize,
             starIn.transform.localScale.y + randomizedSize,
             starIn.transform.position.z);
-        starIn.transform.localScale = vectorize;
+        starIn.transform.localScale = newScale;
     }
 
     private void SpawnTrampolineByChance(GameObject spawnedPlatform)
